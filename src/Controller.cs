@@ -27,6 +27,8 @@ namespace CymeRel
 
     public ProjectConfig SelectedProjectConfig { get; set; } = new ProjectConfig();
 
+    public readonly List<ProjectConfig> SelectedProjectConfigs = new List<ProjectConfig>();
+
     private readonly UserConfigManager _userConfigManager = new UserConfigManager(Constants.CompanyName, Constants.ProductName);
 
     private readonly StateMachine<State, TransitionEvent> _sm;
@@ -161,6 +163,7 @@ namespace CymeRel
       _sm.Configure(State.LoadOpcData)
           .OnEntry(() => Invoke(PerformLoadOpcData))
           .Permit(TransitionEvent.OpcDataLoaded, State.LoadVeldalinData)
+          .Permit(TransitionEvent.OpcDataLoadFailed, State.ErrorMessage)
           .Permit(TransitionEvent.ErrorOccurred, State.ErrorMessage);
 
       _sm.Configure(State.LoadVeldalinData)
@@ -418,7 +421,7 @@ namespace CymeRel
       }
 
       var result = OpcConnection.Authenticate(_userConfig.OpcUrl, _opcCredentials.User, _opcCredentials.Password);
-      var transitionEvent = result == Opc.AuthenticationResult.Ok ? TransitionEvent.OpcAuthenticated : TransitionEvent.OpcConfigurationNotValid;
+      var transitionEvent = result == Opc.AuthenticationStatus.Success ? TransitionEvent.OpcAuthenticated : TransitionEvent.OpcConfigurationNotValid;
       FireTransitionEvent(transitionEvent);
     }
 

@@ -19,6 +19,7 @@ namespace CymeRel
         OpcConfigurationEntered,
         OpcAuthenticated,
         OpcDataLoaded,
+        OpcDataLoadFailed,
         CompanyNotConfigured,
         CompanyNotValidated,
         CompanyConfigurationEntered,
@@ -44,5 +45,6 @@ namespace CymeRel
         RemoveConfigurationSelected,
         ImportComplete,
         ErrorOccurred,
+        PreviewOk,
     }
 }
