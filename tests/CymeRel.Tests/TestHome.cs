@@ -42,8 +42,8 @@ public sealed class TestHome : IDisposable
 
     public void Dispose()
     {
+        // The folder stays: Mono keeps the data protection keys of the first HOME it used.
         Environment.SetEnvironmentVariable("STUB_BROWSER_LOGIN", null);
-        try { Directory.Delete(Path, true); } catch (IOException) { }
     }
 }
 
