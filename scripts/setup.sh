@@ -3,7 +3,7 @@
 # makes the stand-ins of stubs/ reachable: a certificate trusted by Mono and curl for localhost,
 # 127.0.0.1 and www.privotia.com, and a hosts-file line that sends the download site here.
 set -e
-PACKAGES="mono-complete ca-certificates-mono xvfb xauth imagemagick xdotool curl openssl fonts-urw-base35"
+PACKAGES="mono-complete ca-certificates-mono xvfb xauth imagemagick xdotool curl openssl fonts-droid-fallback"
 missing=$(for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
 if [ -n "$missing" ]; then
   apt-get update -q

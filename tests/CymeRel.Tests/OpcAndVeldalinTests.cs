@@ -9,6 +9,7 @@ public class OpcAndVeldalinTests
     [Fact]
     public void HostThatCannotFormUriIsRefusedBeforeAnyRequest()
     {
+        using var home = new TestHome();
         Assert.Equal(Opc.AuthenticationStatus.HostUriProblem, new Opc.Connection().Authenticate("bad host", "planner", "planner-pass"));
     }
 
@@ -19,6 +20,7 @@ public class OpcAndVeldalinTests
     [InlineData(104, 2, "School only")]         // a single baseline whatever its type
     public void ExportIncludesTheChosenBaseline(int projectID, int workspaceID, string baseline)
     {
+        using var home = new TestHome();
         var connection = new Opc.Connection();
         Assert.Equal(Opc.AuthenticationStatus.Success, connection.Authenticate(TestHome.StandInHost, "planner", "planner-pass"));
         var file = Path.GetTempFileName();
@@ -34,6 +36,7 @@ public class OpcAndVeldalinTests
     [Fact]
     public void RefusedUploadThrowsNotifiedException()
     {
+        using var home = new TestHome();
         var file = Path.GetTempFileName();
         var schedule = new Veldalin.Schedule
         {

@@ -19,6 +19,7 @@ public class UpdateAndHelpTests
     [Fact]
     public void UpdateManagerComparesDownloadSiteVersion()
     {
+        using var home = new TestHome();
         Assert.True(new UpdateManager().UpdateAvailable("https://" + TestHome.StandInHost + "/downloads/opc-cymerel"));
         Assert.False(new UpdateManager().UpdateAvailable("https://" + TestHome.StandInHost + "/downloads/no-such-product"));
     }
