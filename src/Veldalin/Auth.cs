@@ -109,6 +109,22 @@ namespace CymeRel.Veldalin
         }
 
         /// <summary>
+        /// A network failure is reported and thrown as NotifiedException.
+        /// </summary>
+        private static HttpResponseMessage Send(HttpClient client, HttpRequestMessage request) {
+            try {
+                return client.Send(request);
+            }
+            catch (Exception e) {
+                var custom = new Dictionary<string, string>() {
+                    { "request", request.RequestUri.ToString() }
+                };
+                Program.Notifier.Notify(e, custom);
+                throw new NotifiedException();
+            }
+        }
+
+        /// <summary>
         /// Returns false when the server refuses the grant; a network failure is reported and thrown.
         /// </summary>
         private bool RequestTokens(Dictionary<string, string> grant) {
@@ -117,19 +133,9 @@ namespace CymeRel.Veldalin
             var requestUri = $"https://{EffectiveLoginHost}/oauth/token";
 
             using (var httpClient = new HttpClient()) {
-                HttpResponseMessage response;
-                try {
-                    response = httpClient.Send(new HttpRequestMessage(HttpMethod.Post, requestUri) {
-                        Content = new FormUrlEncodedContent(grant)
-                    });
-                }
-                catch (Exception e) {
-                    var custom = new Dictionary<string, string>() {
-                        { "request", requestUri }
-                    };
-                    Program.Notifier.Notify(e, custom);
-                    throw new NotifiedException();
-                }
+                var response = Send(httpClient, new HttpRequestMessage(HttpMethod.Post, requestUri) {
+                    Content = new FormUrlEncodedContent(grant)
+                });
 
                 if (!response.IsSuccessStatusCode) {
                     return false;
@@ -150,17 +156,7 @@ namespace CymeRel.Veldalin
                 httpClient.DefaultRequestHeaders.Authorization =
                     new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", AccessToken);
 
-                HttpResponseMessage response;
-                try {
-                    response = httpClient.Send(new HttpRequestMessage(HttpMethod.Get, requestUri));
-                }
-                catch (Exception e) {
-                    var custom = new Dictionary<string, string>() {
-                        { "request", requestUri }
-                    };
-                    Program.Notifier.Notify(e, custom);
-                    throw new NotifiedException();
-                }
+                var response = Send(httpClient, new HttpRequestMessage(HttpMethod.Get, requestUri));
 
                 if (!response.IsSuccessStatusCode) {
                     return String.Empty;

@@ -11,8 +11,6 @@ namespace Meziantou.Framework.Win32
 {
     public enum CredentialPersistence
     {
-        Session = 1,
-        LocalMachine = 2,
         Enterprise = 3,
     }
 

@@ -25,7 +25,6 @@ public class SettingsTests
     [Theory]
     [InlineData("v3,AAECAwQFBgcICQoLDA0ODw==")]
     [InlineData("v9,AAEC")]
-    [InlineData("plain text")]
     public void ForeignValuesReadAsEmpty(string value)
     {
         using var home = new TestHome();

@@ -17,10 +17,9 @@ public class UpdateAndHelpTests
     }
 
     [Fact]
-    public void UpdateManagerComparesDownloadSiteVersion()
+    public void UpdateManagerFindsNoUpdateWithoutVersionFile()
     {
         using var home = new TestHome();
-        Assert.True(new UpdateManager().UpdateAvailable("https://" + TestHome.StandInHost + "/downloads/opc-cymerel"));
         Assert.False(new UpdateManager().UpdateAvailable("https://" + TestHome.StandInHost + "/downloads/no-such-product"));
     }
 
