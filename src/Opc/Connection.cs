@@ -27,7 +27,7 @@ namespace CymeRel.Opc {
             }
 
             using (var httpClient = CreateClient()) {
-                byte[] credentialBytes = Encoding.ASCII.GetBytes(username + ":" + password);
+                byte[] credentialBytes = Encoding.UTF8.GetBytes(username + ":" + password);
 
                 httpClient.DefaultRequestHeaders.Authorization =
                     new AuthenticationHeaderValue("Basic", Convert.ToBase64String(credentialBytes));
@@ -37,7 +37,7 @@ namespace CymeRel.Opc {
 
                 var response = GetNode(httpClient, new HttpRequestMessage(HttpMethod.Post, authRequestUri));
 
-                var obj = response?.AsObject();
+                var obj = response as JsonObject;
                 if (obj == null) {
                     return AuthenticationStatus.RequestProblem;    // possibly an error message we didn't capture
                 }
@@ -209,7 +209,7 @@ namespace CymeRel.Opc {
 
             var response = GetNode(httpClient, request);
 
-            var jsonObject = response?.AsObject();
+            var jsonObject = response as JsonObject;
             if (jsonObject == null)  {
                 return false;           // Something went wrong, just return the error
             }
@@ -228,7 +228,7 @@ namespace CymeRel.Opc {
             for (i = 1; i < JobWaitTimeoutSeconds; i++) {
                 System.Threading.Thread.Sleep(i * 1000);   //Release after successively increasing time intervals, measured in seconds
                 response = GetNode(httpClient, new HttpRequestMessage(HttpMethod.Get, "/api/restapi/action/jobStatus/" + jobID.ToString()));
-                jsonObject = response?.AsObject();
+                jsonObject = response as JsonObject;
                 if (jsonObject == null) {       // The request failed and notification has been made already
                     return false;
                 }

@@ -42,7 +42,7 @@ app.MapPost("/primediscovery/apitoken/request", (HttpRequest request) =>
 {
     var authorization = request.Headers.Authorization.ToString();
     if (!authorization.StartsWith("Basic ")) return Results.Unauthorized();
-    var credentials = Encoding.ASCII.GetString(Convert.FromBase64String(authorization[6..])).Split(':', 2);
+    var credentials = Encoding.UTF8.GetString(Convert.FromBase64String(authorization[6..])).Split(':', 2);
     var account = Items(opc["accounts"]).FirstOrDefault(a => (string)a["user"]! == credentials[0] && (string)a["password"]! == credentials[1]);
     if (account == null) return Results.Unauthorized();
     var token = NewToken();

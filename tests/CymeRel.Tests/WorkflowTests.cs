@@ -73,6 +73,10 @@ public class WorkflowTests
         run.Controller.StoreOpcConfig(TestHome.StandInHost, "planner", "wrong");
         run.Fire(TransitionEvent.OpcConfigurationEntered, State.OpcConfigurationNotValidMessage);
         run.Fire(TransitionEvent.MessageOk, State.OpcConfiguration);
+
+        // A host whose token endpoint answers Not Found is refused the same way.
+        run.Controller.StoreOpcConfig(TestHome.StandInHost + "/none/", "planner", "planner-pass");
+        run.Fire(TransitionEvent.OpcConfigurationEntered, State.OpcConfigurationNotValidMessage);
     }
 
     [Fact]
