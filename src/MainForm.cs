@@ -129,6 +129,8 @@ namespace CymeRel
         /// </summary>
         void HelpButtonHandler(object? sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Cancelled, so the form does not enter help mode and raise HelpRequested on the next click.
+            e.Cancel = true;
             UrlHelper.OpenUrl("https://www.vendor.example/opc-cymerel/");
         }
 

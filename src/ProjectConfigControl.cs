@@ -37,7 +37,10 @@ namespace CymeRel
             {
                 // With one company it is preselected and locked, so the project list fills without
                 // user input.
-                _veldalinCompanyComboBox.SelectedIndex = 0;
+                if (_veldalinCompanyComboBox.Items.Count == 1)
+                {
+                    _veldalinCompanyComboBox.SelectedIndex = 0;
+                }
                 _veldalinCompanyComboBox.Enabled = false;
             }
 

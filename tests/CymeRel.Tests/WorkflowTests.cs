@@ -80,6 +80,18 @@ public class WorkflowTests
     }
 
     [Fact]
+    public void AddScreenShowsWhenNoCompanyIsLoaded()
+    {
+        using var home = new TestHome();
+        Controller.Instance.VeldalinCompanies.Clear();
+        using var control = new ProjectConfigControl();
+
+        control.Show();
+
+        Assert.True(control.Visible);
+    }
+
+    [Fact]
     public void FailedDownloadShowsExportFailed()
     {
         using var home = new TestHome();
