@@ -14,7 +14,7 @@ public class Exporter
 
     public bool Export(string projectID, string baselineProjectID, string file, string log)
     {
-        var process = new Process();
+        using var process = new Process();
         var startInfo = process.StartInfo;
         startInfo.UseShellExecute = false;
         startInfo.RedirectStandardOutput = true;
@@ -48,7 +48,7 @@ public class Exporter
             "importexport.executionmode=NET",
             "/language=en",
             "/username=\"" + Escape(_connection.User) + "\"",
-            "/password=" + (password ?? _connection.Password),
+            "/password=\"" + Escape(password ?? _connection.Password) + "\"",
             "export.projectid=\"" + Escape(string.Join(",", projectIds)) + "\"",
             "importexport.mode=export",
             "importexport.type=f",

@@ -35,6 +35,7 @@ public class ProjectProperties
             // skipped.
             if (!subtree.IsStartElement() || subtree.Depth != 1) continue;
             var name = subtree.Name;
+            if (subtree.IsEmptyElement) continue;
             subtree.Read();
             if (subtree.NodeType is not (XmlNodeType.Text or XmlNodeType.CDATA)) continue;
             // Add throws when a property name appears twice.
