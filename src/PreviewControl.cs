@@ -33,7 +33,7 @@ public partial class PreviewControl : UserControl
             var cell = (DataGridViewComboBoxCell)_previewGrid.Rows[i].Cells["ConfigurationColumn"];
             var projectConfig = (ProjectConfig)cell.Value;
             if (projectConfig != null && projectConfig != NotExportedProjectConfig)
-                controller.SelectedProjectConfigs.Add((ProjectConfig)cell.Value);
+                controller.SelectedProjectConfigs.Add(projectConfig);
         }
 
         controller.SelectedProjectConfig = controller.SelectedProjectConfigs[0];

@@ -58,8 +58,7 @@ public class ConfigManager
     /// </summary>
     public string Backup()
     {
-        var now = DateTime.Now;
-        var timestamp = now.ToString("yyyyMMddHHmmss");
+        var timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
         var backupPath = Path.Combine(_directory, ConfigFileName + "." + timestamp + ".xml");
         File.Copy(_path, backupPath, true);
         return backupPath;
