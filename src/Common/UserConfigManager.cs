@@ -12,7 +12,7 @@ public class UserConfigManager
     public static readonly string UserConfigFileName = "UserConfig.json";
 
     private readonly string _company;
-    public readonly string _product;
+    private readonly string _product;
 
     public UserConfigManager(string company, string product)
     {

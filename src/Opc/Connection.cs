@@ -221,11 +221,10 @@ namespace CymeRel.Opc {
 
             const int JobWaitTimeoutSeconds = 15;
 
-            int i;
             string? jobStatus = null;
             // Up to 14 polls waiting 1, 2 ... 14 seconds in turn, so roughly 105 seconds at most
             // before a timeout is reported.
-            for (i = 1; i < JobWaitTimeoutSeconds; i++) {
+            for (var i = 1; i < JobWaitTimeoutSeconds; i++) {
                 System.Threading.Thread.Sleep(i * 1000);   //Release after successively increasing time intervals, measured in seconds
                 response = GetNode(httpClient, new HttpRequestMessage(HttpMethod.Get, "/api/restapi/action/jobStatus/" + jobID.ToString()));
                 jsonObject = response as JsonObject;
